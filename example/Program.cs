@@ -1,4 +1,4 @@
-// Plays Unity's part for the scripts: builds the scene, runs three frames and presses the settings button.
+// Plays Unity's part for the scripts: builds the scene, runs four frames and presses the settings button.
 // Usage: dotnet run --project example -- "<device name>" [trigger] [grip]; the keyboard text comes from standard input.
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ namespace UnityEngine.XR
     [Flags]
     public enum InputDeviceCharacteristics
     {
-        None = 0,
         Controller = 1,
         Left = 2,
         Right = 4
@@ -42,7 +41,7 @@ namespace UnityEngine.XR
             this.features = features;
         }
 
-        public bool isValid => features != null && InputDevices.connected.Contains(this);
+        public bool isValid => InputDevices.connected.Contains(this);
 
         public bool TryGetFeatureValue(InputFeatureUsage<float> usage, out float value)
         {
