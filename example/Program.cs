@@ -52,6 +52,7 @@ presence.showController = true;
 Frame("frame 4, showController");
 
 settings.getFields();
+settings.gameObject.SendMessage("Update");
 Console.WriteLine($"settings input: \"{SettingsDisplay.input}\"");
 Console.WriteLine($"config: player_id {config.player_id}, player_name {config.player_name}, lobby {config.lobby}, " +
                   $"controller_sleep_ms {config.controller_sleep_ms}, heartbeat_sleep_ms {config.heartbeat_sleep_ms}");

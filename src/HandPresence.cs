@@ -35,6 +35,16 @@ public class HandPresence : MonoBehaviour
         {
             targetDevice = devices[0];
 
+            // A reconnect replaces the models spawned for the device before.
+            if(spawnedController)
+            {
+                Destroy(spawnedController);
+            }
+            if(spawnedHandModel)
+            {
+                Destroy(spawnedHandModel);
+            }
+
             // Matching is by exact name equality. With no matching prefab only the hand model
             // appears.
             GameObject prefab = controllerPrefabs.Find(controller => controller.name == targetDevice.name);

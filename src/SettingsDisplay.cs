@@ -15,7 +15,12 @@ public class SettingsDisplay : MonoBehaviour
     public void getFields()
     {
         keyboard = TouchScreenKeyboard.Open("", TouchScreenKeyboardType.Default);
-        if (keyboard != null) {
+    }
+
+    // The keyboard opens at once; its text is kept once the user is done typing.
+    void Update()
+    {
+        if (keyboard != null && keyboard.status == TouchScreenKeyboard.Status.Done) {
             input = keyboard.text;
         }
     }

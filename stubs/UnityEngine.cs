@@ -10,9 +10,17 @@ namespace UnityEngine
     public class Object
     {
         public string name;
+        private bool destroyed;
 
-        /// <summary>The truth test: false for null.</summary>
-        public static implicit operator bool(Object obj) => obj is not null;
+        /// <summary>The truth test: false for null or destroyed.</summary>
+        public static implicit operator bool(Object obj) => obj is not null && !obj.destroyed;
+
+        /// <summary>Destroys obj now: it tests false, and a game object leaves its parent.</summary>
+        public static void Destroy(Object obj)
+        {
+            obj.destroyed = true;
+            if (obj is GameObject gameObject) gameObject.transform.parent = null;
+        }
 
         /// <summary>Copies original, with a fresh component of each of its component types, as a child of parent.</summary>
         public static GameObject Instantiate(GameObject original, Transform parent)
@@ -146,17 +154,38 @@ namespace UnityEngine
         Default
     }
 
-    /// <summary>Stands in for the device's on-screen keyboard: what the user types is one line of standard input.</summary>
+    /// <summary>
+    /// Stands in for the device's on-screen keyboard: it opens at once, and the user types one line of standard input
+    /// when its status is first asked for, then is done; at the end of input the user cancels.
+    /// </summary>
     public class TouchScreenKeyboard
     {
+        public enum Status
+        {
+            Visible,
+            Done,
+            Canceled
+        }
+
+        private Status current = Status.Visible;
         public string text;
 
-        /// <summary>Null when standard input has ended: there is no keyboard.</summary>
-        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
+        public Status status
         {
-            string line = Console.ReadLine();
-            return line == null ? null : new TouchScreenKeyboard { text = line };
+            get
+            {
+                if (current == Status.Visible)
+                {
+                    string line = Console.ReadLine();
+                    current = line == null ? Status.Canceled : Status.Done;
+                    text = line ?? text;
+                }
+                return current;
+            }
         }
+
+        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) =>
+            new TouchScreenKeyboard { text = text };
     }
 }
 

@@ -50,6 +50,13 @@ public class HandPresenceTests : IDisposable
         Connect("Left Controller", LeftController);
         leftHand.SendMessage("Update");
         Assert.Equal(new[] { "Left Controller", "Hand" }, Children().Select(child => child.Split(':')[0]));
+
+        // A reconnect replaces the models instead of adding to them.
+        InputDevices.Disconnect(devices[1]);
+        leftHand.SendMessage("Update");
+        Connect("Generic Controller", LeftController);
+        leftHand.SendMessage("Update");
+        Assert.Equal(new[] { "Hand" }, Children().Select(child => child.Split(':')[0]));
     }
 
     [Fact]
@@ -94,14 +101,16 @@ public class HandPresenceTests : IDisposable
 public class SettingsDisplayTests
 {
     [Fact]
-    public void GetFieldsStoresTheTypedLineAndKeepsItWithNoKeyboard()
+    public void GetFieldsStoresTheLineOnceTypedAndKeepsItWhenCanceled()
     {
         var display = new GameObject("Settings").AddComponent<SettingsDisplay>();
         Console.SetIn(new StringReader("alice\n"));
         display.getFields();
+        display.gameObject.SendMessage("Update");
         Assert.Equal("alice", SettingsDisplay.input);
 
         display.getFields();
+        display.gameObject.SendMessage("Update");
         Assert.Equal("alice", SettingsDisplay.input);
     }
 }
